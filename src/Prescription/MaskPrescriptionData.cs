@@ -4,7 +4,6 @@ using System.Runtime.Serialization;
 using System.Globalization;
 using Encore.DataContainers;
 using Encore.DataContainers.People;
-using Encore.DataContainers.PeopleConstants;
 using Encore.DataContainers.BusinessUnits;
 using EncoreLite.DataContainers;
 
