@@ -142,7 +142,24 @@ namespace EncoreLite.DataContainers
     /// <returns>True if equal else false.</returns>
     public Boolean Equals(PatientMessageInteractionData other)
     {
-      return true;
+      Boolean isEqual = true;
+
+      if (other == null)
+      {
+        isEqual = false;
+      }
+      else
+      {
+        isEqual = isEqual && base.Equals(other);
+        isEqual = isEqual && this.DeliveryStatus == other.DeliveryStatus;
+        isEqual = isEqual && this.ClearFactoryMessages == other.ClearFactoryMessages;
+        isEqual = isEqual && this.DeliveryStateTime == other.DeliveryStateTime;
+        isEqual = isEqual && this.IsMessagesClearedOnDevice == other.IsMessagesClearedOnDevice;
+        // Messages are compared by count only.
+        isEqual = isEqual && this.Messages.Count == other.Messages.Count;
+      }
+
+      return isEqual;
     }
   }
 }

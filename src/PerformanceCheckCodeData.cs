@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Security.Permissions;
 using System.Text;
@@ -206,6 +207,29 @@ namespace EncoreLite.DataContainers
       if ( other == null )
       {
         isEqual = false;
+      }
+      else
+      {
+        isEqual = isEqual && base.Equals( other );
+        isEqual = isEqual && this.CreatedDate == other.CreatedDate;
+
+        isEqual = isEqual && this.Obfuscated0 == other.Obfuscated0;
+        isEqual = isEqual && this.Obfuscated1 == other.Obfuscated1;
+        isEqual = isEqual && this.Obfuscated2 == other.Obfuscated2;
+        isEqual = isEqual && this.Obfuscated3 == other.Obfuscated3;
+        isEqual = isEqual && this.Obfuscated4 == other.Obfuscated4;
+
+        isEqual = isEqual && this.RawCode0.SequenceEqual( other.RawCode0 );
+        isEqual = isEqual && this.RawCode1.SequenceEqual( other.RawCode1 );
+        isEqual = isEqual && this.RawCode2.SequenceEqual( other.RawCode2 );
+        isEqual = isEqual && this.RawCode3.SequenceEqual( other.RawCode3 );
+        isEqual = isEqual && this.RawCode4.SequenceEqual( other.RawCode4 );
+
+        isEqual = isEqual && this.CodeNumber0 == other.CodeNumber0 && this.Sequence0 == other.Sequence0;
+        isEqual = isEqual && this.CodeNumber1 == other.CodeNumber1 && this.Sequence1 == other.Sequence1;
+        isEqual = isEqual && this.CodeNumber2 == other.CodeNumber2 && this.Sequence2 == other.Sequence2;
+        isEqual = isEqual && this.CodeNumber3 == other.CodeNumber3 && this.Sequence3 == other.Sequence3;
+        isEqual = isEqual && this.CodeNumber4 == other.CodeNumber4 && this.Sequence4 == other.Sequence4;
       }
 
       return isEqual;
