@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using Xunit;
 
 namespace EncoreLite.DataContainers.Tests
 {
@@ -27,7 +29,34 @@ namespace EncoreLite.DataContainers.Tests
         /// </summary>
         public static T Old<T>(params object[] keysAndValues)
         {
-            return (T)(object)RoundTrip(new OldStream(typeof(T), keysAndValues));
+            return (T)RoundTrip<object>(new OldStream(typeof(T), keysAndValues));
+        }
+
+        /// <summary>
+        /// Asserts that reading fails with a SerializationException; Mono hands it on wrapped in a
+        /// TargetInvocationException.
+        /// </summary>
+        public static void AssertRefused(Action read)
+        {
+            var exception = Record.Exception(read);
+            if (exception is TargetInvocationException)
+            {
+                exception = exception.InnerException;
+            }
+
+            Assert.IsType<SerializationException>(exception);
+        }
+
+        /// <summary>
+        /// Asserts that every public property of the two objects holds the same value.
+        /// </summary>
+        public static void AssertSameProperties(object expected, object actual)
+        {
+            Assert.Equal(expected.GetType(), actual.GetType());
+            foreach (var property in expected.GetType().GetProperties())
+            {
+                Assert.True(Equals(property.GetValue(expected), property.GetValue(actual)), property.Name);
+            }
         }
 
         [Serializable]
