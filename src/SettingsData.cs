@@ -374,9 +374,13 @@ namespace EncoreLite.DataContainers
                 same = same && (this.IncludeHistogram == other.IncludeHistogram);
                 same = same && (this.CultureName == other.CultureName);
                 same = same && (this.ShowDeviceSettingsOnTherpayReports == other.ShowDeviceSettingsOnTherpayReports);
-                // Only the number of UI setting entries is compared, so two objects whose entries
-                // differ in key or value but match in count are still equal.
+                // Equal counts and a matching value for each key mean the same entries.
                 same = same && (this.UISettings.Count == other.UISettings.Count);
+                foreach (var setting in this.UISettings)
+                {
+                    object otherValue;
+                    same = same && other.UISettings.TryGetValue(setting.Key, out otherValue) && object.Equals(setting.Value, otherValue);
+                }
             }
 
             return same;

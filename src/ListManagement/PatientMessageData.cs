@@ -97,6 +97,7 @@ namespace EncoreLite.DataContainers.ListManagement
       }
       else
       {
+        isEqual = isEqual && object.Equals(this.message, other.message);
         isEqual = isEqual && this.CountryData.Count == other.CountryData.Count;
         foreach (var countryData in this.CountryData)
         {

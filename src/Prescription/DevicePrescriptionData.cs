@@ -185,9 +185,9 @@ namespace EncoreLite.DataContainers.Prescription
                 {
                     var dict = this.DeviceSettings[i];
                     var otherDict = other.DeviceSettings[i];
-                    // Only this side's keys are checked; with equal lists but an extra key in
-                    // otherDict, the two still compare equal, so the test is one-way per
-                    // dictionary.
+                    // Equal counts together with every key of this side make the key sets the
+                    // same, so the test holds both ways.
+                    equal = equal && dict.Count == otherDict.Count;
                     foreach (var setting in dict)
                     {
                         if (otherDict.ContainsKey(setting.Key))

@@ -167,6 +167,9 @@ namespace EncoreLite.DataContainers.Tests
             var back = Formatter.RoundTrip(prescription);
             Assert.True(back.Equals(prescription));
             Assert.Equal(typeof(double), back.DeviceSettings[0]["pressure"].ValueType);
+            back.DeviceSettings[0]["ramp"] = new DevicePrescriptionSetting("ramp", typeof(int), 5);
+            Assert.False(prescription.Equals(back));
+            back.DeviceSettings[0].Remove("ramp");
             back.DeviceSettings[0]["pressure"].CurrentValue = 11.0;
             Assert.False(back.Equals(prescription));
 

@@ -77,6 +77,7 @@ namespace EncoreLite.DataContainers.Tests
             Assert.True(back.Equals(message));
             Assert.IsType<Message>(back.message);
             Assert.True(back.CountryData[0].Equals(new MessageCountryData { CountryCode = "us", Supported = true }));
+            Assert.False(new PatientMessageData { message = null }.Equals(new PatientMessageData()));
             back.CountryData[0].Supported = false;
             Assert.False(back.Equals(message));
         }

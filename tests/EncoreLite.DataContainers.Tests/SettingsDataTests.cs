@@ -48,6 +48,9 @@ namespace EncoreLite.DataContainers.Tests
             Assert.True(back.Equals(settings));
             Assert.Equal("Leeds", back.Address.City);
             Assert.Equal(640, back.UISettings["width"]);
+            back.UISettings["width"] = 800;
+            Assert.False(back.Equals(settings));
+            back.UISettings["width"] = 640;
             back.LSValue = 6;
             Assert.False(back.Equals(settings));
         }
