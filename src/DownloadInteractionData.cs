@@ -54,8 +54,7 @@ namespace EncoreLite.DataContainers
                         break;
                     }
                 default:
-                    // The casts are redundant; major and minor are already int.
-                    throw new SerializationException(String.Format(CultureInfo.CurrentCulture, @"Unable to deserialize Download Interaction Data object, version {0}.{1}", (int)major, (int)minor));
+                    throw new SerializationException(String.Format(CultureInfo.CurrentCulture, @"Unable to deserialize Download Interaction Data object, version {0}.{1}", major, minor));
             }
         }
 
