@@ -490,21 +490,20 @@ namespace EncoreLite.DataContainers
                 succeeded = succeeded && (String.Compare(this.DeviceSerialNumber, other.DeviceSerialNumber, true, CultureInfo.CurrentCulture) == 0);
                 succeeded = succeeded && (String.Compare(this.UnitModelNumber, other.UnitModelNumber, true, CultureInfo.CurrentCulture) == 0);
                 succeeded = succeeded && (String.Compare(this.DeviceFirmwareVersion, other.DeviceFirmwareVersion, true, CultureInfo.CurrentCulture) == 0);
-                // With nullable types the first test already returns true when both are null or
-                // both have the same value, so the second test adds nothing; for example 0 and
-                // null are not equal, because HasValue is different.
-                succeeded = succeeded && ((TotalAutoIQTrialDays == other.TotalAutoIQTrialDays) || (TotalAutoIQTrialDays.GetValueOrDefault() == other.TotalAutoIQTrialDays.GetValueOrDefault() && TotalAutoIQTrialDays.HasValue == other.TotalAutoIQTrialDays.HasValue));
-                succeeded = succeeded && ((AutoTrialRxDaysIssued == other.AutoTrialRxDaysIssued) || (AutoTrialRxDaysIssued.GetValueOrDefault() == other.AutoTrialRxDaysIssued.GetValueOrDefault() && AutoTrialRxDaysIssued.HasValue == other.AutoTrialRxDaysIssued.HasValue));
-                succeeded = succeeded && ((AutoTrialRxDaysUsed == other.AutoTrialRxDaysUsed) || (AutoTrialRxDaysUsed.GetValueOrDefault() == other.AutoTrialRxDaysUsed.GetValueOrDefault() && AutoTrialRxDaysUsed.HasValue == other.AutoTrialRxDaysUsed.HasValue));
-                succeeded = succeeded && ((MinimumTherapyHoursAchieved == other.MinimumTherapyHoursAchieved) || (MinimumTherapyHoursAchieved.GetValueOrDefault() == other.MinimumTherapyHoursAchieved.GetValueOrDefault() && MinimumTherapyHoursAchieved.HasValue == other.MinimumTherapyHoursAchieved.HasValue));
-                succeeded = succeeded && ((ContinuousTherapyHoursAchieved == other.ContinuousTherapyHoursAchieved) || (ContinuousTherapyHoursAchieved.GetValueOrDefault() == other.ContinuousTherapyHoursAchieved.GetValueOrDefault() && ContinuousTherapyHoursAchieved.HasValue == other.ContinuousTherapyHoursAchieved.HasValue));
-                succeeded = succeeded && ((IsInAutoCheckMode == other.IsInAutoCheckMode) || (IsInAutoCheckMode.GetValueOrDefault() == other.IsInAutoCheckMode.GetValueOrDefault() && IsInAutoCheckMode.HasValue == other.IsInAutoCheckMode.HasValue));
-                succeeded = succeeded && ((IsInAutoTrialMode == other.IsInAutoTrialMode) || (IsInAutoTrialMode.GetValueOrDefault() == other.IsInAutoTrialMode.GetValueOrDefault() && IsInAutoTrialMode.HasValue == other.IsInAutoTrialMode.HasValue));
-                succeeded = succeeded && ((BiLevelTrialCapable == other.BiLevelTrialCapable) || (BiLevelTrialCapable.GetValueOrDefault() == other.BiLevelTrialCapable.GetValueOrDefault() && BiLevelTrialCapable.HasValue == other.BiLevelTrialCapable.HasValue));
-                succeeded = succeeded && ((AutoBiLevelTrialCapable == other.AutoBiLevelTrialCapable) || (AutoBiLevelTrialCapable.GetValueOrDefault() == other.AutoBiLevelTrialCapable.GetValueOrDefault() && AutoBiLevelTrialCapable.HasValue == other.AutoBiLevelTrialCapable.HasValue));
-                succeeded = succeeded && ((AutoCheckCapable == other.AutoCheckCapable) || (AutoCheckCapable.GetValueOrDefault() == other.AutoCheckCapable.GetValueOrDefault() && AutoCheckCapable.HasValue == other.AutoCheckCapable.HasValue));
-                succeeded = succeeded && ((AutoTrialCapable == other.AutoTrialCapable) || (AutoTrialCapable.GetValueOrDefault() == other.AutoTrialCapable.GetValueOrDefault() && AutoTrialCapable.HasValue == other.AutoTrialCapable.HasValue));
-                succeeded = succeeded && ((GPAPCapable == other.GPAPCapable) || (GPAPCapable.GetValueOrDefault() == other.GPAPCapable.GetValueOrDefault() && GPAPCapable.HasValue == other.GPAPCapable.HasValue));
+                // Nullable values are equal when both are null or both hold the same value, so 0
+                // and null are not equal.
+                succeeded = succeeded && (TotalAutoIQTrialDays == other.TotalAutoIQTrialDays);
+                succeeded = succeeded && (AutoTrialRxDaysIssued == other.AutoTrialRxDaysIssued);
+                succeeded = succeeded && (AutoTrialRxDaysUsed == other.AutoTrialRxDaysUsed);
+                succeeded = succeeded && (MinimumTherapyHoursAchieved == other.MinimumTherapyHoursAchieved);
+                succeeded = succeeded && (ContinuousTherapyHoursAchieved == other.ContinuousTherapyHoursAchieved);
+                succeeded = succeeded && (IsInAutoCheckMode == other.IsInAutoCheckMode);
+                succeeded = succeeded && (IsInAutoTrialMode == other.IsInAutoTrialMode);
+                succeeded = succeeded && (BiLevelTrialCapable == other.BiLevelTrialCapable);
+                succeeded = succeeded && (AutoBiLevelTrialCapable == other.AutoBiLevelTrialCapable);
+                succeeded = succeeded && (AutoCheckCapable == other.AutoCheckCapable);
+                succeeded = succeeded && (AutoTrialCapable == other.AutoTrialCapable);
+                succeeded = succeeded && (GPAPCapable == other.GPAPCapable);
             }
 
             return succeeded;
